@@ -9,7 +9,7 @@ public static class Scenes
 	public static void Register()
 	{
 		Engine.AddScene("title", Title);
-		Engine.AddScene("map", () => { });
+		Engine.AddScene("map", Map);
 		Engine.AddScene("main", () => { });
 		Engine.AddScene("result", () => { });
 		Engine.Build(Resources);
@@ -33,6 +33,60 @@ public static class Scenes
 		GameObject stage = Obj("Button", 0, -5);
 		Button(stage, title.onLevelup);
 		Label("Label", "", stage);
+	}
+
+	static readonly string[] stages = { "hit", "USA", "Jamaica", "Brazil", "SouthAfrica", "France", "UK", "Russia", "India", "China", "Japan" };
+	static readonly float[,] stagePlaces = { { -10, -1 }, { -8, 2 }, { -6, -1 }, { -5, -4 }, { -1, -4 }, { 0, 2 }, { -1, 4 }, { 4, 4 }, { 4, 0 }, { 6, 1 }, { 9, 2 } };
+	static readonly string[] members = { "gosLolli", "rosalind", "minagawa", "daddy" };
+
+	static void Map()
+	{
+		Map map = Obj("map").AddComponent<Map>();
+		map.line = Prefab(Sprite("line"));
+		map.line.AddComponent<Line>();
+		map.score = Prefab(Obj("Score"));
+		Score score = map.score.AddComponent<Score>();
+		score.playerLevel = 1;
+		score.limitTime = 5;
+		map.missEffect = new AudioClip("miss");
+		map.hitEffect = new AudioClip("hit");
+		GameObject juliett = Sprite("juliett");
+		juliett.AddComponent<AudioSource>();
+		Animate(juliett, 0.5f);
+		juliett.AddComponent<Juliett>().soundEffect = new AudioClip("juliett");
+		for (int i = 0; i < stages.Length; i++)
+		{
+			GameObject stage = Sprite(stages[i], stagePlaces[i, 0], stagePlaces[i, 1]);
+			if (i > 0) stage.AddComponent<MapEnemy>();
+		}
+		Label("Level", "");
+		Button(Sprite("DeckBtn", 8, -4), map.popupOpen);
+		GameObject popup = Sprite("popup");
+		Button(Sprite("popupClose", 6, 4, popup), map.popupClose);
+		Button(Sprite("cancel", -6, 4, popup), map.cancel);
+		for (int slot = 1; slot <= 4; slot++) Sprite("button0" + slot, 4 * slot - 10, 1, popup).AddComponent<Drop>();
+		for (int i = 0; i < members.Length; i++)
+		{
+			GameObject member = Obj(members[i], 4 * i - 6, -3, popup);
+			member.tag = "Member";
+			member.AddComponent<Move>();
+			member.AddComponent<UIDragObject>().target = Sprite(members[i] + "Image", 0, 0, member).transform;
+		}
+		GameObject confirmation = Sprite("confirmation", 0, 10000);
+		Label("country", "", confirmation, 0, 3);
+		Label("confirmLable", "", confirmation, 0, 1);
+		Label("obj", "", confirmation, 0, -1);
+		Button(Sprite("confirm", 2, -4, confirmation), map.confirm);
+		Button(Sprite("close", -2, -4, confirmation), map.close);
+	}
+
+	// The clip that sets a parameter true calls back this long after, as its animation event does.
+	static Animator Animate(GameObject go, float seconds)
+	{
+		Animator animator = go.AddComponent<Animator>();
+		animator.finishMessage = "AttackAnimationFinish";
+		animator.finishDelay = seconds;
+		return animator;
 	}
 
 	static void Resources()

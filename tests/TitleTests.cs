@@ -1,18 +1,8 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The engine stand-in is static: tests run one at a time, each from a freshly built scene.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
-public class TitleTests
+public class TitleTests : GameTest
 {
-	public TitleTests()
-	{
-		Game.Out = TextWriter.Null;
-		Game.Start();
-	}
-
 	[Fact]
 	public void TitleScreenShowsStagePlaysSoundsAndFlashesStart()
 	{
