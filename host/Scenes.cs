@@ -2,6 +2,7 @@
 // built in code with the objects, names, tags and components that ../shared/scenes.md lists,
 // and the values the inspector would hold. Art is blank: a sprite is a SpriteRenderer, a sound
 // a named AudioClip.
+using System.Linq;
 using UnityEngine;
 
 public static class Scenes
@@ -10,7 +11,7 @@ public static class Scenes
 	{
 		Engine.AddScene("title", Title);
 		Engine.AddScene("map", Map);
-		Engine.AddScene("main", () => { });
+		Engine.AddScene("main", Battle);
 		Engine.AddScene("result", () => { });
 		Engine.Build(Resources);
 	}
@@ -19,7 +20,7 @@ public static class Scenes
 	{
 		Score score = Obj("Score").AddComponent<Score>();
 		score.playerLevel = 1;
-		score.limitTime = 5;
+		score.limitTime = 10;
 		score.playerX = -12;
 		GameObject camera = Obj("Main Camera");
 		camera.tag = "MainCamera";
@@ -47,7 +48,7 @@ public static class Scenes
 		map.score = Prefab(Obj("Score"));
 		Score score = map.score.AddComponent<Score>();
 		score.playerLevel = 1;
-		score.limitTime = 5;
+		score.limitTime = 10;
 		map.missEffect = new AudioClip("miss");
 		map.hitEffect = new AudioClip("hit");
 		GameObject juliett = Sprite("juliett");
@@ -80,6 +81,130 @@ public static class Scenes
 		Button(Sprite("close", -2, -4, confirmation), map.close);
 	}
 
+	static readonly string[] party = { "juliett", "gosLolli", "rosalind", "minagawa", "daddy" };
+
+	static void Battle()
+	{
+		GameObject mainObj = Obj("Main");
+		mainObj.AddComponent<AudioSource>();
+		Main main = mainObj.AddComponent<Main>();
+		main.SPEED = 4;
+		main.score = Prefab(Obj("Score"));
+		main.score.AddComponent<Score>().playerLevel = 1;
+		main.enemy = (GameObject)UnityEngine.Resources.Load("enemy");
+		main.enemy01 = Enemy("enemy01", 300, 60);
+		main.Backgroung = Prefab(Sprite("Backgroung"));
+		main.explodeEffect = new AudioClip("explode");
+		main.cryEffect = new AudioClip("cry");
+		main.chara01 = Hero<Chara01>("chara01", 1000, 60, 10, 0.5f);
+		Chara01 chara01 = main.chara01.GetComponent<Chara01>();
+		chara01.ui_hp = Obj("ui_hp");
+		chara01.ui_hp.AddComponent<FollowPlayer>();
+		Sprite("HealthBar", 0, 0, chara01.ui_hp);
+		Prefab(chara01.ui_hp);
+		main.chara02 = Hero<Chara02>("chara02", 800, 80, 10, 0.6f, "fire");
+		main.chara03 = Hero<Chara03>("chara03", 600, 50, 5, 0.8f, "bomb", "bomb2", "magicSquare", "magicSquare2");
+		main.chara04 = Hero<Chara04>("chara04", 900, 70, 15, 0.7f, "bomb");
+		main.chara05 = Hero<Chara05>("chara05", 1500, 100, 20, 1f, "fire", "magicSquare", "magicSquare2");
+
+		GameObject anchor = Sprite("myCharactor", -12, -2);
+		anchor.tag = "Player";
+		anchor.AddComponent<AudioSource>();
+		Chara chara = anchor.AddComponent<Chara>();
+		chara.BGM = new AudioClip("BGM");
+		chara.SECOND_BGM = new AudioClip("SECOND_BGM");
+		chara.FEVER = new AudioClip("FEVER");
+
+		GameObject camera = Obj("Main Camera");
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera>();
+		camera.AddComponent<FollowCamera>();
+		GameObject viewport = Obj("Viewport Camera");
+		viewport.AddComponent<Camera>();
+		UIViewport corners = viewport.AddComponent<UIViewport>();
+		corners.topLeft = Obj("topLeft", -8, 4.5f, camera).transform;
+		corners.bottomRight = Obj("bottomRight", -4, 2.5f, camera).transform;
+		corners.fullSize = 5;
+
+		Sprite("heroine", 6, 4.5f);
+		foreach (string name in new[] { "SP", "timeText", "playerLevel", "boss_HP", "skill_name", "feverText" }) Label(name, "");
+		Sprite("skill_cutin").AddComponent<SkillCutin>();
+		SkillCutin cutin = GameObject.Find("skill_cutin").GetComponent<SkillCutin>();
+		cutin.juliett = Prefab(Sprite("juliett"));
+		cutin.gosLolli = Prefab(Sprite("gosLolli"));
+		cutin.rosalind = Prefab(Sprite("rosalind"));
+		cutin.minagawa = Prefab(Sprite("minagawa"));
+		cutin.daddy = Prefab(Sprite("daddy"));
+		Sprite("skill_cutin_mask");
+		foreach (string name in new[] { "fever_outline", "fever_outline_bg", "fever_bg00", "fever_bg01", "FeverGauze", "time_extension", "fever_clear", "full_gauge", "hitGauze", "bgmGauze" })
+			Sprite(name, 10, -4);
+		Sprite("feverBtn", 14, -6).AddComponent<addFeverBtn>().cost = 20;
+
+		int[] costs = { 50, 60, 70, 80, 100 }, spCosts = { 60, 80, 100, 120, 150 };
+		for (int n = 1; n <= 5; n++)
+		{
+			GameObject button = Sprite(party[n - 1], 4 * n - 18, -6);
+			GameObject drag = Obj(party[n - 1] + "BtnFlt", 0, 0, button);
+			drag.AddComponent<UIDragObject>().target = button.transform;
+			drag.AddComponent<Filter>();
+			Label("skillName", "", button);
+			Label("spShortage", "", button);
+			Label("level" + n, "", null, 4 * n - 18, -8);
+			Label("lvCost" + n, "", null, 4 * n - 17, -8);
+			Label("skillCost" + n, "", null, 4 * n - 16, -8);
+			foreach (string gauge in new[] { "hp_gauge0", "sp_gauge0", "HPgauge0", "SPgauge0" }) Sprite(gauge + n, 4 * n - 18, -7);
+		}
+		Party<addCharactor01>(0, costs, spCosts);
+		Party<addCharactor02>(1, costs, spCosts);
+		Party<addCharactor03>(2, costs, spCosts);
+		Party<addCharactor04>(3, costs, spCosts);
+		Party<addCharactor05>(4, costs, spCosts);
+	}
+
+	static T Party<T>(int i, int[] costs, int[] spCosts) where T : MonoBehaviour, new()
+	{
+		T button = GameObject.Find(party[i]).AddComponent<T>();
+		typeof(T).GetField("cost").SetValue(button, costs[i]);
+		typeof(T).GetField("spCost").SetValue(button, spCosts[i]);
+		typeof(T).GetField("skill_icon").SetValue(button, Prefab(Sprite("skill_icon")));
+		typeof(T).GetField("ready").SetValue(button, Prefab(Sprite("ready")));
+		return button;
+	}
+
+	// A hero prefab: the inspector's HP, ATTACK, DEFFENCE and attack interval, a sound, and a
+	// sprite prefab in skill_EF and in each effect field named.
+	static GameObject Hero<T>(string name, float hp, float attack, float defence, float interval, params string[] effects) where T : MonoBehaviour, new()
+	{
+		GameObject hero = Prefab(Sprite(name));
+		Animate(hero, 0.3f);
+		hero.AddComponent<AudioSource>();
+		T script = hero.AddComponent<T>();
+		foreach (var field in new (string, object)[] { ("HP", hp), ("ATTACK", attack), ("DEFFENCE", defence), ("attack_interval", interval), ("soundEffect", new AudioClip(name)) })
+			typeof(T).GetField(field.Item1).SetValue(script, field.Item2);
+		foreach (string effect in effects.Append("skill_EF"))
+			typeof(T).GetField(effect).SetValue(script, Prefab(Sprite(effect)));
+		return hero;
+	}
+
+	static GameObject Enemy(string name, float hp, float attack)
+	{
+		GameObject enemy = Prefab(Sprite(name));
+		enemy.tag = "Enemy";
+		Animate(enemy, 0.3f);
+		Enemy script = enemy.AddComponent<Enemy>();
+		script.HP = hp;
+		script.ATTACK = attack;
+		return enemy;
+	}
+
+	static GameObject BossGauge()
+	{
+		GameObject gauge = Obj("hp_gauge");
+		Sprite("BossHealthOutline", 0, 0, gauge);
+		Sprite("BossHealthBar", 0, 0, gauge);
+		return Prefab(gauge);
+	}
+
 	// The clip that sets a parameter true calls back this long after, as its animation event does.
 	static Animator Animate(GameObject go, float seconds)
 	{
@@ -94,6 +219,30 @@ public static class Scenes
 		Loading loading = Obj("loadingPanel").AddComponent<Loading>();
 		loading.juliett = Prefab(Sprite("juliett"));
 		Engine.AddResource("loadingPanel", loading.gameObject);
+		Engine.AddResource("enemy", Enemy("enemy", 100, 40));
+		Engine.AddResource("image/icon/goal", Sprite("goal"));
+		Engine.AddResource("image/icon/semi", Sprite("semi"));
+		UILabel damage = Obj("damageLabel").AddComponent<UILabel>();
+		damage.gameObject.AddComponent<DamageLabel>();
+		Engine.AddResource("damageLabel", damage.gameObject);
+		foreach (var (path, hp, attack) in new[] { ("boss", 3000f, 120f), ("weakBoss", 800f, 60f) })
+		{
+			GameObject boss = Sprite(path);
+			Animate(boss, 0.3f);
+			Boss script = boss.AddComponent<Boss>();
+			script.HP = hp;
+			script.ATTACK = attack;
+			script.hp_gauge = BossGauge();
+			Engine.AddResource(path, boss);
+		}
+		GameObject semi = Sprite("semi_boss");
+		semi.tag = "Semiboss";
+		Animate(semi, 0.3f);
+		Semi_Boss semiBoss = semi.AddComponent<Semi_Boss>();
+		semiBoss.HP = 1200;
+		semiBoss.ATTACK = 80;
+		semiBoss.hp_gauge = BossGauge();
+		Engine.AddResource("semi_boss", semi);
 	}
 
 	static GameObject Obj(string name, float x = 0, float y = 0, GameObject parent = null)

@@ -28,4 +28,31 @@ public abstract class GameTest : IDisposable
 		Assert.Equal("map", Engine.sceneName);
 		return Get<Score>("Score");
 	}
+
+	static readonly string[] stages = { "USA", "Jamaica", "Brazil", "SouthAfrica", "France", "UK", "Russia", "India", "China", "Japan" };
+
+	// On to the battle of that stage, with each named member set in slots 1, 2 … of the deck.
+	protected static Main ToBattle(int level, params string[] deck)
+	{
+		ToMap(level);
+		Game.Tap("DeckBtn");
+		for (int i = 0; i < deck.Length; i++) Game.Drop(deck[i], "button0" + (i + 1));
+		Game.Tap("popupClose");
+		Game.Tap(stages[level - 1]);
+		Game.Wait(1.3f);
+		Game.Tap("confirm");
+		Game.Wait(2.1f);
+		Assert.Equal("main", Engine.sceneName);
+		return Get<Main>("Main");
+	}
+
+	// Runs frames until the condition holds, for at most the given seconds.
+	protected static void WaitFor(Func<bool> condition, float seconds)
+	{
+		for (int frames = (int)(seconds * 60); !condition(); frames--)
+		{
+			Assert.True(frames > 0, "timed out");
+			Engine.Frame();
+		}
+	}
 }
