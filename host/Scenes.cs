@@ -12,7 +12,7 @@ public static class Scenes
 		Engine.AddScene("title", Title);
 		Engine.AddScene("map", Map);
 		Engine.AddScene("main", Battle);
-		Engine.AddScene("result", () => { });
+		Engine.AddScene("result", Result);
 		Engine.Build(Resources);
 	}
 
@@ -203,6 +203,24 @@ public static class Scenes
 		Sprite("BossHealthOutline", 0, 0, gauge);
 		Sprite("BossHealthBar", 0, 0, gauge);
 		return Prefab(gauge);
+	}
+
+	static void Result()
+	{
+		GameObject resultObj = Obj("Result");
+		resultObj.AddComponent<AudioSource>();
+		Result result = resultObj.AddComponent<Result>();
+		result.winSound = new AudioClip("win");
+		result.loseSound = new AudioClip("lose");
+		result.gosLolli = Prefab(Sprite("gosLolli"));
+		result.rosalind = Prefab(Sprite("rosalind"));
+		result.minagawa = Prefab(Sprite("minagawa"));
+		result.daddy = Prefab(Sprite("daddy"));
+		result.boss = Prefab(Sprite("boss"));
+		Label("result", "", null, -3, 2);
+		Sprite("Game_Clear_Screen");
+		Sprite("Game_Over_Screen");
+		Button(Sprite("back", 0, -5), result.onClick);
 	}
 
 	// The clip that sets a parameter true calls back this long after, as its animation event does.

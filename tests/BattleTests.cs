@@ -83,17 +83,6 @@ public class BattleTests : GameTest
 		Assert.True(main.getChara01());
 	}
 
-	// The player heals juliett whenever she is under half her HP.
-	static void PlayWithHeals(Main main, float seconds, System.Func<bool> until)
-	{
-		for (int frames = (int)(seconds * 60); !until(); frames--)
-		{
-			Assert.True(frames > 0, "timed out");
-			if (main.getChara01() && main.getChara01().HP < 500 && main.scoreScript.SP >= 50) Game.Tap("juliett");
-			Engine.Frame();
-		}
-	}
-
 	[Fact]
 	public void TheBossPausesTheScrollShowsItsHpAndItsDeathWins()
 	{

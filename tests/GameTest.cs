@@ -55,4 +55,14 @@ public abstract class GameTest : IDisposable
 			Engine.Frame();
 		}
 	}
+
+	// The player heals juliett whenever she is under half her HP.
+	protected static void PlayWithHeals(Main main, float seconds, Func<bool> until)
+	{
+		WaitFor(() =>
+		{
+			if (main.getChara01() && main.getChara01().HP < 500 && main.scoreScript.SP >= 50) Game.Tap("juliett");
+			return until();
+		}, seconds);
+	}
 }
