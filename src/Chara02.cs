@@ -69,6 +69,7 @@ public class Chara02 : MonoBehaviour {
 		
 		fire = Instantiate(fire,Vector2.zero,Quaternion.identity)as GameObject;
 		fire.GetComponent<Renderer>().enabled = false;
+		levelup();
 	}
 	
 	//=====================================================================

@@ -78,6 +78,7 @@ public class Chara03 : MonoBehaviour {
 		
 		magicSquare2 = Instantiate(magicSquare2,Vector2.zero,Quaternion.identity)as GameObject;
 		magicSquare2.GetComponent<Renderer>().enabled = false;
+		levelup();
 	}
 	
 	//=====================================================================

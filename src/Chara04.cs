@@ -61,6 +61,7 @@ public class Chara04 : MonoBehaviour {
 		
 		bomb = Instantiate(bomb,Vector2.zero,Quaternion.identity)as GameObject;
 		bomb.GetComponent<Renderer>().enabled = false;
+		levelup();
 	}
 	
 	//=====================================================================

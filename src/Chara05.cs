@@ -77,6 +77,7 @@ public class Chara05 : MonoBehaviour
 		// Both squares are tinted red in one chained assignment; the skill effect state is driven
 		// by max_count against Time.time.
 		magicSquare.GetComponent<SpriteRenderer>().color = magicSquare2.GetComponent<SpriteRenderer>().color = Color.red;
+		levelup();
 	}
 
 	// Update is called once per frame
