@@ -138,7 +138,7 @@ public static class Scenes
 		Sprite("skill_cutin_mask");
 		foreach (string name in new[] { "fever_outline", "fever_outline_bg", "fever_bg00", "fever_bg01", "FeverGauze", "time_extension", "fever_clear", "full_gauge", "hitGauze", "bgmGauze" })
 			Sprite(name, 10, -4);
-		Sprite("feverBtn", 14, -6).AddComponent<addFeverBtn>().cost = 20;
+		Sprite("feverBtn", 14, -6).AddComponent<addFeverBtn>().cost = 6;
 
 		int[] costs = { 50, 60, 70, 80, 100 }, spCosts = { 60, 80, 100, 120, 150 };
 		for (int n = 1; n <= 5; n++)
