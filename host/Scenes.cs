@@ -18,10 +18,7 @@ public static class Scenes
 
 	static void Title()
 	{
-		Score score = Obj("Score").AddComponent<Score>();
-		score.playerLevel = 1;
-		score.limitTime = 10;
-		score.playerX = -12;
+		NewScore();
 		GameObject camera = Obj("Main Camera");
 		camera.tag = "MainCamera";
 		camera.AddComponent<Camera>();
@@ -33,7 +30,7 @@ public static class Scenes
 		Button(Obj("Start", 0, -3), title.onClick).gameObject.AddComponent<UISprite>();
 		GameObject stage = Obj("Button", 0, -5);
 		Button(stage, title.onLevelup);
-		Label("Label", "", stage);
+		Label("Label", stage);
 	}
 
 	static readonly string[] stages = { "hit", "USA", "Jamaica", "Brazil", "SouthAfrica", "France", "UK", "Russia", "India", "China", "Japan" };
@@ -45,10 +42,7 @@ public static class Scenes
 		Map map = Obj("map").AddComponent<Map>();
 		map.line = Prefab(Sprite("line"));
 		map.line.AddComponent<Line>();
-		map.score = Prefab(Obj("Score"));
-		Score score = map.score.AddComponent<Score>();
-		score.playerLevel = 1;
-		score.limitTime = 10;
+		map.score = Prefab(NewScore().gameObject);
 		map.missEffect = new AudioClip("miss");
 		map.hitEffect = new AudioClip("hit");
 		GameObject juliett = Sprite("juliett");
@@ -60,7 +54,7 @@ public static class Scenes
 			GameObject stage = Sprite(stages[i], stagePlaces[i, 0], stagePlaces[i, 1]);
 			if (i > 0) stage.AddComponent<MapEnemy>();
 		}
-		Label("Level", "");
+		Label("Level");
 		Button(Sprite("DeckBtn", 8, -4), map.popupOpen);
 		GameObject popup = Sprite("popup");
 		Button(Sprite("popupClose", 6, 4, popup), map.popupClose);
@@ -74,9 +68,9 @@ public static class Scenes
 			member.AddComponent<UIDragObject>().target = Sprite(members[i] + "Image", 0, 0, member).transform;
 		}
 		GameObject confirmation = Sprite("confirmation", 0, 10000);
-		Label("country", "", confirmation, 0, 3);
-		Label("confirmLable", "", confirmation, 0, 1);
-		Label("obj", "", confirmation, 0, -1);
+		Label("country", confirmation, 0, 3);
+		Label("confirmLable", confirmation, 0, 1);
+		Label("obj", confirmation, 0, -1);
 		Button(Sprite("confirm", 2, -4, confirmation), map.confirm);
 		Button(Sprite("close", -2, -4, confirmation), map.close);
 	}
@@ -89,8 +83,7 @@ public static class Scenes
 		mainObj.AddComponent<AudioSource>();
 		Main main = mainObj.AddComponent<Main>();
 		main.SPEED = 4;
-		main.score = Prefab(Obj("Score"));
-		main.score.AddComponent<Score>().playerLevel = 1;
+		main.score = Prefab(NewScore().gameObject);
 		main.enemy = (GameObject)UnityEngine.Resources.Load("enemy");
 		main.enemy01 = Enemy("enemy01", 300, 60);
 		main.Backgroung = Prefab(Sprite("Backgroung"));
@@ -127,14 +120,8 @@ public static class Scenes
 		corners.fullSize = 5;
 
 		Sprite("heroine", 6, 4.5f);
-		foreach (string name in new[] { "SP", "timeText", "playerLevel", "boss_HP", "skill_name", "feverText" }) Label(name, "");
-		Sprite("skill_cutin").AddComponent<SkillCutin>();
-		SkillCutin cutin = GameObject.Find("skill_cutin").GetComponent<SkillCutin>();
-		cutin.juliett = Prefab(Sprite("juliett"));
-		cutin.gosLolli = Prefab(Sprite("gosLolli"));
-		cutin.rosalind = Prefab(Sprite("rosalind"));
-		cutin.minagawa = Prefab(Sprite("minagawa"));
-		cutin.daddy = Prefab(Sprite("daddy"));
+		foreach (string name in new[] { "SP", "timeText", "playerLevel", "boss_HP", "skill_name", "feverText" }) Label(name);
+		Sprites(Sprite("skill_cutin").AddComponent<SkillCutin>(), party);
 		Sprite("skill_cutin_mask");
 		foreach (string name in new[] { "fever_outline", "fever_outline_bg", "fever_bg00", "fever_bg01", "FeverGauze", "time_extension", "fever_clear", "full_gauge", "hitGauze", "bgmGauze" })
 			Sprite(name, 10, -4);
@@ -147,11 +134,11 @@ public static class Scenes
 			GameObject drag = Obj(party[n - 1] + "BtnFlt", 0, 0, button);
 			drag.AddComponent<UIDragObject>().target = button.transform;
 			drag.AddComponent<Filter>();
-			Label("skillName", "", button);
-			Label("spShortage", "", button);
-			Label("level" + n, "", null, 4 * n - 18, -8);
-			Label("lvCost" + n, "", null, 4 * n - 17, -8);
-			Label("skillCost" + n, "", null, 4 * n - 16, -8);
+			Label("skillName", button);
+			Label("spShortage", button);
+			Label("level" + n, null, 4 * n - 18, -8);
+			Label("lvCost" + n, null, 4 * n - 17, -8);
+			Label("skillCost" + n, null, 4 * n - 16, -8);
 			foreach (string gauge in new[] { "hp_gauge0", "sp_gauge0", "HPgauge0", "SPgauge0" }) Sprite(gauge + n, 4 * n - 18, -7);
 		}
 		Party<addCharactor01>(0, costs, spCosts);
@@ -161,14 +148,12 @@ public static class Scenes
 		Party<addCharactor05>(4, costs, spCosts);
 	}
 
-	static T Party<T>(int i, int[] costs, int[] spCosts) where T : MonoBehaviour, new()
+	static void Party<T>(int i, int[] costs, int[] spCosts) where T : MonoBehaviour, new()
 	{
 		T button = GameObject.Find(party[i]).AddComponent<T>();
 		typeof(T).GetField("cost").SetValue(button, costs[i]);
 		typeof(T).GetField("spCost").SetValue(button, spCosts[i]);
-		typeof(T).GetField("skill_icon").SetValue(button, Prefab(Sprite("skill_icon")));
-		typeof(T).GetField("ready").SetValue(button, Prefab(Sprite("ready")));
-		return button;
+		Sprites(button, "skill_icon", "ready");
 	}
 
 	// A hero prefab: the inspector's HP, ATTACK, DEFFENCE and attack interval, a sound, and a
@@ -181,8 +166,7 @@ public static class Scenes
 		T script = hero.AddComponent<T>();
 		foreach (var field in new (string, object)[] { ("HP", hp), ("ATTACK", attack), ("DEFFENCE", defence), ("attack_interval", interval), ("soundEffect", new AudioClip(name)) })
 			typeof(T).GetField(field.Item1).SetValue(script, field.Item2);
-		foreach (string effect in effects.Append("skill_EF"))
-			typeof(T).GetField(effect).SetValue(script, Prefab(Sprite(effect)));
+		Sprites(script, effects.Append("skill_EF").ToArray());
 		return hero;
 	}
 
@@ -212,12 +196,8 @@ public static class Scenes
 		Result result = resultObj.AddComponent<Result>();
 		result.winSound = new AudioClip("win");
 		result.loseSound = new AudioClip("lose");
-		result.gosLolli = Prefab(Sprite("gosLolli"));
-		result.rosalind = Prefab(Sprite("rosalind"));
-		result.minagawa = Prefab(Sprite("minagawa"));
-		result.daddy = Prefab(Sprite("daddy"));
-		result.boss = Prefab(Sprite("boss"));
-		Label("result", "", null, -3, 2);
+		Sprites(result, "gosLolli", "rosalind", "minagawa", "daddy", "boss");
+		Label("result", null, -3, 2);
 		Sprite("Game_Clear_Screen");
 		Sprite("Game_Over_Screen");
 		Button(Sprite("back", 0, -5), result.onClick);
@@ -280,11 +260,25 @@ public static class Scenes
 		return go;
 	}
 
-	static UILabel Label(string name, string text, GameObject parent = null, float x = 0, float y = 0)
+	static void Label(string name, GameObject parent = null, float x = 0, float y = 0)
 	{
-		UILabel label = Obj(name, x, y, parent).AddComponent<UILabel>();
-		label.text = text;
-		return label;
+		Obj(name, x, y, parent).AddComponent<UILabel>();
+	}
+
+	// Each named field of script gets a sprite prefab of that name.
+	static void Sprites(Component script, params string[] fields)
+	{
+		foreach (string field in fields) script.GetType().GetField(field).SetValue(script, Prefab(Sprite(field)));
+	}
+
+	// The progress object with the inspector's values: stage 1, the time limit's step, the start x.
+	static Score NewScore()
+	{
+		Score score = Obj("Score").AddComponent<Score>();
+		score.playerLevel = 1;
+		score.limitTime = 10;
+		score.playerX = -12;
+		return score;
 	}
 
 	static UIButton Button(GameObject go, EventDelegate.Callback onClick)

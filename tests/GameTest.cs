@@ -12,6 +12,7 @@ public abstract class GameTest : IDisposable
 	{
 		Game.Out = TextWriter.Null;
 		Game.Start();
+		UnityEngine.Random.InitState(1);
 	}
 
 	// No script may have thrown while the test played.
