@@ -1,6 +1,7 @@
 // Stands in for the engine's player: runs frames at 60 a second and turns commands into the
 // taps, drags and drops that Unity and NGUI deliver, then prints what the screen shows.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -67,7 +68,7 @@ public static class Game
 	// The scene and time, each enabled label with text, and what each sound source plays.
 	public static string Show()
 	{
-		var lines = new[] { FormattableString.Invariant($"{Engine.sceneName} at {Time.time:0.00} s") }.ToList();
+		var lines = new List<string> { FormattableString.Invariant($"{Engine.sceneName} at {Time.time:0.00} s") };
 		foreach (UILabel label in Engine.Live().SelectMany(g => g.GetComponents<UILabel>()))
 			if (label.enabled && label.text != "") lines.Add(label.name + ": " + label.text.Replace("\n", " / "));
 		foreach (AudioSource audio in Engine.Live().SelectMany(g => g.GetComponents<AudioSource>()))

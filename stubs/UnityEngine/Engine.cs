@@ -23,7 +23,7 @@ namespace UnityEngine
 
 	public static class Engine
 	{
-		public const float FrameTime = 1f / 60f;
+		const float FrameTime = 1f / 60f;
 		public static string sceneName { get; private set; }
 		// Told of every scene the engine builds, and of every error a script throws.
 		public static event Action<string> SceneLoaded;
