@@ -37,8 +37,7 @@ public class FeverTests : GameTest
 
 	int ToBattleCost(int level)
 	{
-		Game.Out = System.IO.TextWriter.Null;
-		Game.Start();
+		Restart();
 		ToBattle(level);
 		return Get<addFeverBtn>("feverBtn").cost;
 	}

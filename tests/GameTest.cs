@@ -8,7 +8,10 @@ using Xunit;
 
 public abstract class GameTest : IDisposable
 {
-	protected GameTest()
+	protected GameTest() { Restart(); }
+
+	// A fresh game on the title screen, quiet and with the same random numbers each time.
+	protected static void Restart()
 	{
 		Game.Out = TextWriter.Null;
 		Game.Start();

@@ -116,7 +116,8 @@ namespace UnityEngine
 			if (levelToLoad != null) LoadScene(levelToLoad);
 		}
 
-		public static IEnumerable<GameObject> Live() { return objects.Where(g => !g.destroyed).ToList(); }
+		// A copy, so that scripts may make and destroy objects while a caller goes through it.
+		public static IEnumerable<GameObject> Live() { return objects.ToList(); }
 
 		static bool Runs(Behaviour b) { return b.enabled && !b.destroyed && b.gameObject.inScene && !b.gameObject.destroyed; }
 
