@@ -1,10 +1,9 @@
 using UnityEngine;
 
 public class Drop : MonoBehaviour {
-    public bool isEmpty;
+    public bool isEmpty = true;
 
     void Start () {
-        isEmpty = true;
     }
 
     void Update () {

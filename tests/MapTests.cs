@@ -80,6 +80,9 @@ public class MapTests : GameTest
 		Game.Wait(0.1f);
 		Assert.True(Get<Move>("rosalind").isSet);
 		Assert.Equal(GameObject.Find("button03").transform.position, GameObject.Find("rosalindImage").transform.position);
+		Game.Drop("gosLolli", "button03");
+		Assert.False(Get<Move>("gosLolli").isSet);
+		Assert.True(Get<Move>("rosalind").isSet);
 	}
 
 	[Fact]
