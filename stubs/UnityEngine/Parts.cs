@@ -9,7 +9,6 @@ namespace UnityEngine
 	public class Material
 	{
 		public Color color = Color.white;
-		internal Renderer user;
 	}
 
 	public class Renderer : Component
@@ -18,16 +17,9 @@ namespace UnityEngine
 		public int sortingOrder;
 		Material ownMaterial;
 
-		// Each renderer gets a material of its own on first use, as in Unity.
-		public Material material
-		{
-			get
-			{
-				if (ownMaterial == null || ownMaterial.user != this)
-					ownMaterial = new Material { color = ownMaterial == null ? Color.white : ownMaterial.color, user = this };
-				return ownMaterial;
-			}
-		}
+		// Each renderer has a material of its own, as in Unity; a copy starts with the original's colour.
+		public Material material { get { return ownMaterial ?? (ownMaterial = new Material()); } }
+		protected internal override void Cloned() { if (ownMaterial != null) ownMaterial = new Material { color = ownMaterial.color }; }
 	}
 
 	public class SpriteRenderer : Renderer
