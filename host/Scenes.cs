@@ -33,7 +33,8 @@ public static class Scenes
 		Label("Label", stage);
 	}
 
-	static readonly string[] stages = { "hit", "USA", "Jamaica", "Brazil", "SouthAfrica", "France", "UK", "Russia", "India", "China", "Japan" };
+	// The map's stage objects: "hit" first, then stage 1 to 10.
+	public static readonly string[] stages = { "hit", "USA", "Jamaica", "Brazil", "SouthAfrica", "France", "UK", "Russia", "India", "China", "Japan" };
 	static readonly float[,] stagePlaces = { { -10, -1 }, { -8, 2 }, { -6, -1 }, { -5, -4 }, { -1, -4 }, { 0, 2 }, { -1, 4 }, { 4, 4 }, { 4, 0 }, { 6, 1 }, { 9, 2 } };
 	static readonly string[] members = { "gosLolli", "rosalind", "minagawa", "daddy" };
 

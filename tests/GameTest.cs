@@ -33,8 +33,6 @@ public abstract class GameTest : IDisposable
 		return Get<Score>("Score");
 	}
 
-	static readonly string[] stages = { "USA", "Jamaica", "Brazil", "SouthAfrica", "France", "UK", "Russia", "India", "China", "Japan" };
-
 	// On to the battle of that stage, with each named member set in slots 1, 2 … of the deck.
 	protected static Main ToBattle(int level, params string[] deck)
 	{
@@ -42,7 +40,7 @@ public abstract class GameTest : IDisposable
 		Game.Tap("DeckBtn");
 		for (int i = 0; i < deck.Length; i++) Game.Drop(deck[i], "button0" + (i + 1));
 		Game.Tap("popupClose");
-		Game.Tap(stages[level - 1]);
+		Game.Tap(Scenes.stages[level]);
 		Game.Wait(1.3f);
 		Game.Tap("confirm");
 		Game.Wait(2.1f);
