@@ -62,6 +62,7 @@ public class Move : MonoBehaviour {
         // again.
         if (isPress && isSet) {
             cancel();
+            isPress = value;
         }
         childImage.sortingOrder = (isPress) ? 2 : 1;
     }

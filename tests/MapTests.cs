@@ -61,6 +61,16 @@ public class MapTests : GameTest
 		Assert.Equal(1, gosLolli.number);
 		Assert.False(rosalind.isSet);
 		Assert.Equal(GameObject.Find("button01").transform.position, GameObject.Find("gosLolliImage").transform.position);
+		GameObject member = GameObject.Find("gosLolli"), image = GameObject.Find("gosLolliImage");
+		member.SendMessage("OnPress", true);
+		member.SendMessage("OnDrag", new Vector2(4, 0));
+		Engine.Frame();
+		Assert.Equal(GameObject.Find("button01").transform.position + new Vector3(4, 0, 0), image.transform.position);
+		Assert.Equal(2, image.GetComponent<SpriteRenderer>().sortingOrder);
+		GameObject.Find("button02").SendMessage("OnDrop", member);
+		member.SendMessage("OnPress", false);
+		Assert.Equal(2, gosLolli.number);
+		Assert.True(Get<Drop>("button01").isEmpty);
 		Game.Tap("gosLolli");
 		Assert.False(gosLolli.isSet);
 		Game.Drop("rosalind", "button01");
