@@ -167,6 +167,8 @@ public class Chara05 : MonoBehaviour
 		Destroy(gameObject);
 		Destroy(fire);
 		Destroy(skill_EF);
+		Destroy(magicSquare);
+		Destroy(magicSquare2);
 		script.setBool(true);
 	}
 

@@ -123,5 +123,11 @@ public class PartyTests : GameTest
 		Game.Wait(0.8f);
 		Assert.True(gosLolli.isSkill);
 		Assert.True(gosLolli.fire.GetComponent<Renderer>().enabled);
+
+		GameObject square = daddy.magicSquare, square2 = daddy.magicSquare2;
+		daddy.HP = 0;
+		WaitFor(() => !daddy, 10);
+		Assert.False(square);
+		Assert.False(square2);
 	}
 }
