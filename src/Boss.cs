@@ -69,13 +69,12 @@ public class Boss : MonoBehaviour {
 	void Update () {
 		gameObject.transform.position = pos;
 
-		// Lerp clamps its t to 0..1, so 0.1-HP*max stays at blue until below 10% HP and then only
-		// reaches a tenth of the way to red.
+		// The bar turns from blue at full HP to red at death.
 		healthBar.material.color= Color.Lerp( Color.blue,
 											  Color.red,
-											  0.1f-HP*max);
+											  1.0f-HP*max);
 
-		healthBar.transform.localScale = new Vector3( healthScale.x * HP * max,
+		healthBar.transform.localScale = new Vector3( healthScale.x * (HP > 0 ? HP : 0) * max,
 													  1,
 													  1) ;
 

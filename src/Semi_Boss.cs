@@ -74,10 +74,10 @@ public class Semi_Boss : MonoBehaviour {
 		gameObject.transform.position = pos;
 
 		//セミボスのHPゲージ
-		healthBar.material.color = Color.Lerp(Color.blue, Color.red, (0.1f - HP *max));
+		healthBar.material.color = Color.Lerp(Color.blue, Color.red, (1.0f - HP *max));
 	
 		//体力ゲージの横スケールを変更（体力ゲージ減少処理）
-		healthBar.transform.localScale = new Vector3 (healthScale.x * HP * max ,1,1);
+		healthBar.transform.localScale = new Vector3 (healthScale.x * (HP > 0 ? HP : 0) * max ,1,1);
 
 		// time is above zero only after death, so this branch runs the 2-second fade before
 		// removal.
