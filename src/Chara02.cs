@@ -94,7 +94,7 @@ public class Chara02 : MonoBehaviour {
 		gameObject.transform.position = pos;
 		
 
-		// After AftreFirst doubles SPEED, it drops back to normal once the fighter is more than 15
+		// After AfterFirst doubles SPEED, it drops back to normal once the fighter is more than 15
 		// units ahead of the player.
 		if(SPEED > mainScript.SPEED){
 			if(this.transform.position.x > mainScript.player.position.x + 15){
@@ -218,7 +218,7 @@ public class Chara02 : MonoBehaviour {
 	}
 	
 	//第二部用
-	public void AftreFirst(){
+	public void AfterFirst(){
 		SPEED = mainScript.SPEED * 2;
 	}
 	

@@ -196,7 +196,7 @@ public class Chara04 : MonoBehaviour {
 	}
 	
 	//第二部用
-	public void AftreFirst(){
+	public void AfterFirst(){
 		SPEED = mainScript.SPEED * 2;
 	}
 	

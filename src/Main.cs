@@ -285,7 +285,7 @@ public class Main : MonoBehaviour {
 		chara02_clone.name = "chara02";
 		//fはキャラ同士の距離
 		if (!isFirst) {
-			chara02_clone.GetComponent<Chara02> ().AftreFirst ();
+			chara02_clone.GetComponent<Chara02> ().AfterFirst ();
 		}
 	}
 	public void addParty03(float f ,bool isFirst = true) {
@@ -299,7 +299,7 @@ public class Main : MonoBehaviour {
 		chara04_clone.name = "chara04";
 		//fはキャラ同士の距離
 		if (!isFirst) {
-			chara04_clone.GetComponent<Chara04> ().AftreFirst ();
+			chara04_clone.GetComponent<Chara04> ().AfterFirst ();
 		}
 	}
 	public void addParty05(float f ,bool isFirst = true) {
