@@ -21,7 +21,7 @@ public class Enemy : MonoBehaviour
 	
 	private void Awake()
 	{
-		anim	= gameObject.GetComponent<Animator>() as Animator;
+		anim	= gameObject.GetComponent<Animator>();
 	}
 
 	// Use this for initialization

@@ -247,7 +247,7 @@ public class Main : MonoBehaviour {
 		if (boss.name == "boss") {
 			// Round is lost one second before the shown timer ends, or when all five party clones
 			// are destroyed; a destroyed Unity object converts to false.
-			if (limitTime - 1f < Time.time || !(bool)chara01_clone && !(bool)chara02_clone && !(bool)chara03_clone && !(bool)chara04_clone && !(bool)chara05_clone) {
+			if (limitTime - 1f < Time.time || !chara01_clone && !chara02_clone && !chara03_clone && !chara04_clone && !chara05_clone) {
 				scoreScript.isWin = false;
 				Application.LoadLevel ("result");
 				
@@ -311,23 +311,23 @@ public class Main : MonoBehaviour {
 
 	public Chara01 getChara01() {
 		// The bool check treats a destroyed clone as missing and returns null.
-		return (bool)chara01_clone ? chara01_clone.GetComponent<Chara01> () : null;
+		return chara01_clone ? chara01_clone.GetComponent<Chara01> () : null;
 	}
 
 	public Chara02 getChara02() {
-		return (bool)chara02_clone ? chara02_clone.GetComponent<Chara02> () : null;
+		return chara02_clone ? chara02_clone.GetComponent<Chara02> () : null;
 	}
 
 	public Chara03 getChara03() {
-		return (bool)chara03_clone ? chara03_clone.GetComponent<Chara03> () : null;
+		return chara03_clone ? chara03_clone.GetComponent<Chara03> () : null;
 	}
 
 	public Chara04 getChara04() {
-		return (bool)chara04_clone ? chara04_clone.GetComponent<Chara04> () : null;
+		return chara04_clone ? chara04_clone.GetComponent<Chara04> () : null;
 	}
 
 	public Chara05 getChara05() {
-		return (bool)chara05_clone ? chara05_clone.GetComponent<Chara05> () : null;
+		return chara05_clone ? chara05_clone.GetComponent<Chara05> () : null;
 	}
 
 	//スキルカットインイベントを開始

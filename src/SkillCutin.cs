@@ -75,27 +75,27 @@ public class SkillCutin : MonoBehaviour {
 		// exists.
 		switch (chara_name) {
 		case "juliett":
-			if((bool)mainScript.getChara01()) {
+			if(mainScript.getChara01()) {
 				mainScript.getChara01().skill();
 			}
 			break;
 		case "gosLolli":
-			if((bool)mainScript.getChara02()) {
+			if(mainScript.getChara02()) {
 				mainScript.getChara02().skill();
 			}
 			break;
 		case "rosalind":
-			if((bool)mainScript.getChara03()) {
+			if(mainScript.getChara03()) {
 				mainScript.getChara03().skill();
 			}
 			break;
 		case "minagawa":
-			if((bool)mainScript.getChara04()) {
+			if(mainScript.getChara04()) {
 				mainScript.getChara04().skill();
 			}
 			break;
 		case "daddy":
-			if((bool)mainScript.getChara05()) {
+			if(mainScript.getChara05()) {
 				mainScript.getChara05().skill();
 			}
 			break;
@@ -127,7 +127,7 @@ public class SkillCutin : MonoBehaviour {
 			break;
 		case "rosalind":
 			subject = Instantiate(rosalind, new Vector2 (-17f, 0f), Quaternion.identity) as GameObject;
-			if((bool)mainScript.getChara03()) {
+			if(mainScript.getChara03()) {
 				// Heal amount shown is level * 200, e.g. level 3 reads HP600.
 				skill_name.text = "HP" + mainScript.getChara03().level * 200f + "回復";
 			}
