@@ -125,23 +125,23 @@ public class Chara01 : MonoBehaviour {
 		}
 		skill_EF.transform.position = transform.position;
 
-		float posead = 5;
+		float attackRange = 5;
 		// Targets are checked in fixed order, lowest lane first and the boss last, and only the
 		// first within reach is attacked; the boss gets 2 extra units of reach.
 		if( GameObject.Find("enemy_down") &&
-			transform.position.x + posead > GameObject.Find("enemy_down").transform.position.x){
+			transform.position.x + attackRange > GameObject.Find("enemy_down").transform.position.x){
 			attackFunc(GameObject.Find("enemy_down"));
 		}else if(GameObject.Find("enemy_middle") &&
-			transform.position.x + posead > GameObject.Find("enemy_middle").transform.position.x){
+			transform.position.x + attackRange > GameObject.Find("enemy_middle").transform.position.x){
 			attackFunc(GameObject.Find("enemy_middle"));
 		}else if(GameObject.Find("enemy_up") &&
-			transform.position.x + posead > GameObject.Find("enemy_up").transform.position.x){
+			transform.position.x + attackRange > GameObject.Find("enemy_up").transform.position.x){
 			attackFunc(GameObject.Find("enemy_up"));
 		}else if(GameObject.Find("semi_boss") &&
-			transform.position.x + posead > GameObject.Find("semi_boss").transform.position.x){
+			transform.position.x + attackRange > GameObject.Find("semi_boss").transform.position.x){
 			attackFunc(GameObject.Find("semi_boss"));
 		} else if(GameObject.Find("boss") &&
-			transform.position.x + posead + 2 > GameObject.Find("boss").transform.position.x){
+			transform.position.x + attackRange + 2 > GameObject.Find("boss").transform.position.x){
 			attackFunc(GameObject.Find("boss"));
 		}else{
 			isStop = false;

@@ -118,23 +118,23 @@ public class Chara03 : MonoBehaviour {
 		}
 		
 		//他のキャラがいないかで攻撃距離を判別
-		bool nowsOL = 
+		bool isShort = 
 			!GameObject.Find("chara01")
 				&& !GameObject.Find("chara02")
 				&& !GameObject.Find("chara04");
-		float targetRange = nowsOL ? 6 /*近接*/ : 10 /*遠距離*/;
+		float targetRange = isShort ? 6 /*近接*/ : 10 /*遠距離*/;
 		
 		// Order differs from the other fighters: down, middle, up, semi boss, boss.
 		if(GameObject.Find("enemy_down") && this.transform.position.x + targetRange > GameObject.Find("enemy_down").transform.position.x){
-			attackFunc(GameObject.Find("enemy_down"),nowsOL);
+			attackFunc(GameObject.Find("enemy_down"),isShort);
 		}else if(GameObject.Find("enemy_middle") && this.transform.position.x + targetRange > GameObject.Find("enemy_middle").transform.position.x){
-			attackFunc(GameObject.Find("enemy_middle"),nowsOL);
+			attackFunc(GameObject.Find("enemy_middle"),isShort);
 		}else if(GameObject.Find("enemy_up") && this.transform.position.x + targetRange > GameObject.Find("enemy_up").transform.position.x){
-			attackFunc(GameObject.Find("enemy_up"),nowsOL);
+			attackFunc(GameObject.Find("enemy_up"),isShort);
 		}else if(GameObject.Find("semi_boss") && this.transform.position.x + targetRange > GameObject.Find("semi_boss").transform.position.x){
-			attackFunc(GameObject.Find("semi_boss"),nowsOL);
+			attackFunc(GameObject.Find("semi_boss"),isShort);
 		}else if(GameObject.Find("boss") && this.transform.position.x + targetRange + 2 > GameObject.Find("boss").transform.position.x){
-			attackFunc(GameObject.Find("boss"),nowsOL);
+			attackFunc(GameObject.Find("boss"),isShort);
 		}else{
 			isStop = false;
 		}

@@ -18,7 +18,7 @@ public class Map : MonoBehaviour {
     private UILabel level;
     public GameObject score;
     public Score mapScore;
-    int speed = 13;
+    int lineFrame = 13;
     private float count;
 
     void Awake() {
@@ -68,13 +68,13 @@ public class Map : MonoBehaviour {
         deckBtn = GameObject.Find("DeckBtn");
 
 		// Lines are first spawned 13 frames after Start.
-		speed += Time.frameCount;
+		lineFrame += Time.frameCount;
 	}
 
 	void Update() {
 		// Fires once on the target frame, then sets the next target 60 frames later, so lines
 		// repeat about every second.
-		if(Time.frameCount == speed){
+		if(Time.frameCount == lineFrame){
 			for(int i=0; i<10; i++) {
 				// Line i starts at countries[i] and, by its name, goes to countries[i+1], drawing
 				// one path for each stage that has been reached.
@@ -82,8 +82,8 @@ public class Map : MonoBehaviour {
 					line_clone = Instantiate (line, GameObject.Find(countries[i]).transform.position, Quaternion.identity) as GameObject;
 					line_clone.name = i.ToString ();
 				}
-				speed = 60;
-				speed += Time.frameCount;
+				lineFrame = 60;
+				lineFrame += Time.frameCount;
 			}
 		}
         // A count of 0 means no pending load. confirm sets it to 2 s ahead so the loading panel
