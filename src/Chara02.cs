@@ -138,7 +138,7 @@ public class Chara02 : MonoBehaviour {
 			Vector2 firePos = fire.transform.position;
 			// While the fire effect shows, it drags the fighter 0.4 units per frame, so the dash
 			// depends on frame rate.
-			firePos.x += 0.4f / 1;
+			firePos.x += 0.4f;
 			transform.position = fire.transform.position = firePos;
 
 		}

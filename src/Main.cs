@@ -55,7 +55,7 @@ public class Main : MonoBehaviour {
 
 	private GameObject boss;
 	private GameObject semi_boss;
-	private System.Collections.ArrayList enemyList;
+	private ArrayList enemyList;
 	private GameObject enemy_clone;
 
 	private GameObject chara01_clone;
@@ -182,7 +182,7 @@ public class Main : MonoBehaviour {
 
 		// Work on a copy so removing spawn points here leaves the list in Score untouched for
 		// later rounds.
-		enemyList = scoreScript.enemyList.Clone () as System.Collections.ArrayList;
+		enemyList = scoreScript.enemyList.Clone () as ArrayList;
 		
 		// Time limit grows with level, e.g. 40 + limitTime * level seconds from scene start.
 		limitTime = Time.time + 40f + scoreScript.limitTime * scoreScript.playerLevel;

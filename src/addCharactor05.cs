@@ -143,7 +143,6 @@ public class addCharactor05 : MonoBehaviour {
         // alone.
         GameObject.Find ("SPgauge05").GetComponent<SpriteRenderer>().enabled = (isCall == true) ? false : true;
         GameObject.Find ("HPgauge05").GetComponent<SpriteRenderer>().enabled = (isCall == true) ? false : true;
-        return;
     }
     /// <summary>
     /// Tapping spends cost SP: the first tap calls the ally, later taps heal it.
